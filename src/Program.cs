@@ -18,6 +18,9 @@ namespace ChangeEnvironment
             // Arguments are set at that moment.
             Process p = new Process();
             p.StartInfo.FileName = "wmic";
+            // wmic's errors are read back: a failed or unmatched run is shown as the error below.
+            p.StartInfo.UseShellExecute = false;
+            p.StartInfo.RedirectStandardError = true;
             Console.WriteLine(s);
             try
             {
@@ -28,6 +31,7 @@ namespace ChangeEnvironment
                 // Waiting on each run keeps the updates sequential, so the next Arguments
                 // assignment never overlaps a running command.
                 p.WaitForExit();
+                if (p.ExitCode != 0 || p.StandardError.Peek() >= 0) throw new Exception(p.StartInfo.Arguments + ": " + p.StandardError.ReadToEnd().Trim());
                 Console.WriteLine(string.Format("Add \"{0}\"", s));
                 sb.AppendLine(s);
                 //Second Instiruction
@@ -35,18 +39,21 @@ namespace ChangeEnvironment
                 p.StartInfo.Arguments = string.Format("environment where \"name='RW_PATH_INC_BULLET' and username='<system>'\" set variablevalue=\"{0}\"", s);
                 p.Start();
                 p.WaitForExit();
+                if (p.ExitCode != 0 || p.StandardError.Peek() >= 0) throw new Exception(p.StartInfo.Arguments + ": " + p.StandardError.ReadToEnd().Trim());
                 sb.AppendLine(s);
                 //Third Instuction
                 s = Path.GetFullPath(@"..\..\Libraries\curl-7.16.0\include");
                 p.StartInfo.Arguments = string.Format("environment where \"name='RW_PATH_INC_CURL' and username='<system>'\" set variablevalue=\"{0}\"", s);
                 p.Start();
                 p.WaitForExit();
+                if (p.ExitCode != 0 || p.StandardError.Peek() >= 0) throw new Exception(p.StartInfo.Arguments + ": " + p.StandardError.ReadToEnd().Trim());
                 sb.AppendLine(s);
                 //fourth Instuction
                 s = Path.GetFullPath(@"..\..\Libraries\luabind");
                 p.StartInfo.Arguments = string.Format("environment where \"name='RW_PATH_INC_LUABIND' and username='<system>'\" set variablevalue=\"{0}\"", s);
                 p.Start();
                 p.WaitForExit();
+                if (p.ExitCode != 0 || p.StandardError.Peek() >= 0) throw new Exception(p.StartInfo.Arguments + ": " + p.StandardError.ReadToEnd().Trim());
                 sb.AppendLine(s);
               
                 //fifth Instuction
@@ -54,6 +61,7 @@ namespace ChangeEnvironment
                 p.StartInfo.Arguments = string.Format("environment where \"name='RW_PATH_INC_LUA' and username='<system>'\" set variablevalue=\"{0}\"", s);
                 p.Start();
                 p.WaitForExit();
+                if (p.ExitCode != 0 || p.StandardError.Peek() >= 0) throw new Exception(p.StartInfo.Arguments + ": " + p.StandardError.ReadToEnd().Trim());
                 sb.AppendLine(s);
 
                 //sixth Instuction
@@ -61,12 +69,12 @@ namespace ChangeEnvironment
                 p.StartInfo.Arguments = string.Format("environment where \"name='RW_PATH_INC_RENA' and username='<system>'\" set variablevalue=\"{0}\"", s);
                 p.Start();
                 p.WaitForExit();
+                if (p.ExitCode != 0 || p.StandardError.Peek() >= 0) throw new Exception(p.StartInfo.Arguments + ": " + p.StandardError.ReadToEnd().Trim());
                 sb.AppendLine(s);
             }
             catch (Exception ex)
             {
-                // Only exceptions raised in this process land here; a wmic run that fails still
-                // exits normally.
+                // A wmic run that fails, or matches no variable, lands here too.
                 Console.WriteLine(ex.Message);
                 // Keeps the console open so the message can be read.
                 Console.ReadLine();
