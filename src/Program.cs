@@ -31,7 +31,7 @@ namespace ChangeEnvironment
                 // Waiting on each run keeps the updates sequential, so the next Arguments
                 // assignment never overlaps a running command.
                 p.WaitForExit();
-                if (p.ExitCode != 0 || p.StandardError.Peek() >= 0) throw new Exception(p.StartInfo.Arguments + ": " + p.StandardError.ReadToEnd().Trim());
+                ThrowIfFailed(p);
                 Console.WriteLine(string.Format("Add \"{0}\"", s));
                 sb.AppendLine(s);
                 //Second Instiruction
@@ -39,21 +39,21 @@ namespace ChangeEnvironment
                 p.StartInfo.Arguments = string.Format("environment where \"name='RW_PATH_INC_BULLET' and username='<system>'\" set variablevalue=\"{0}\"", s);
                 p.Start();
                 p.WaitForExit();
-                if (p.ExitCode != 0 || p.StandardError.Peek() >= 0) throw new Exception(p.StartInfo.Arguments + ": " + p.StandardError.ReadToEnd().Trim());
+                ThrowIfFailed(p);
                 sb.AppendLine(s);
                 //Third Instuction
                 s = Path.GetFullPath(@"..\..\Libraries\curl-7.16.0\include");
                 p.StartInfo.Arguments = string.Format("environment where \"name='RW_PATH_INC_CURL' and username='<system>'\" set variablevalue=\"{0}\"", s);
                 p.Start();
                 p.WaitForExit();
-                if (p.ExitCode != 0 || p.StandardError.Peek() >= 0) throw new Exception(p.StartInfo.Arguments + ": " + p.StandardError.ReadToEnd().Trim());
+                ThrowIfFailed(p);
                 sb.AppendLine(s);
                 //fourth Instuction
                 s = Path.GetFullPath(@"..\..\Libraries\luabind");
                 p.StartInfo.Arguments = string.Format("environment where \"name='RW_PATH_INC_LUABIND' and username='<system>'\" set variablevalue=\"{0}\"", s);
                 p.Start();
                 p.WaitForExit();
-                if (p.ExitCode != 0 || p.StandardError.Peek() >= 0) throw new Exception(p.StartInfo.Arguments + ": " + p.StandardError.ReadToEnd().Trim());
+                ThrowIfFailed(p);
                 sb.AppendLine(s);
               
                 //fifth Instuction
@@ -61,7 +61,7 @@ namespace ChangeEnvironment
                 p.StartInfo.Arguments = string.Format("environment where \"name='RW_PATH_INC_LUA' and username='<system>'\" set variablevalue=\"{0}\"", s);
                 p.Start();
                 p.WaitForExit();
-                if (p.ExitCode != 0 || p.StandardError.Peek() >= 0) throw new Exception(p.StartInfo.Arguments + ": " + p.StandardError.ReadToEnd().Trim());
+                ThrowIfFailed(p);
                 sb.AppendLine(s);
 
                 //sixth Instuction
@@ -69,7 +69,7 @@ namespace ChangeEnvironment
                 p.StartInfo.Arguments = string.Format("environment where \"name='RW_PATH_INC_RENA' and username='<system>'\" set variablevalue=\"{0}\"", s);
                 p.Start();
                 p.WaitForExit();
-                if (p.ExitCode != 0 || p.StandardError.Peek() >= 0) throw new Exception(p.StartInfo.Arguments + ": " + p.StandardError.ReadToEnd().Trim());
+                ThrowIfFailed(p);
                 sb.AppendLine(s);
             }
             catch (Exception ex)
@@ -79,6 +79,12 @@ namespace ChangeEnvironment
                 // Keeps the console open so the message can be read.
                 Console.ReadLine();
             }
+        }
+
+        // Throws with the wmic call and wmic's own message when the finished run failed or wrote an error.
+        static void ThrowIfFailed(Process p)
+        {
+            if (p.ExitCode != 0 || p.StandardError.Peek() >= 0) throw new Exception(p.StartInfo.Arguments + ": " + p.StandardError.ReadToEnd().Trim());
         }
     }
 }
